@@ -1,0 +1,11 @@
+namespace Utility.Enums
+{
+    /// <summary>
+    /// Implicit numbering; keep the order if values cross process boundaries.
+    /// </summary>
+    public enum JobType
+    {
+        WINE,
+        MILK,
+    }
+}

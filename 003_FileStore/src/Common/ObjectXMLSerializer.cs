@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using System.Xml.Serialization;
+
+namespace FileStore.Common
+{
+    /// <summary>
+    /// This class loads the settings from the XML file
+    /// </summary>
+    internal class ObjectXMLSerializer<T>
+       where T : class
+    {
+        /// <summary>
+        /// A null storage folder reads path from disk; otherwise path is opened inside that
+        /// isolated storage.
+        /// </summary>
+        internal static T LoadFromDocumentFormat(Type[] extraTypes, string path, IsolatedStorageFile isolatedStorageFolder)
+        {
+            T toReturn = default(T);
+            using (TextReader textReader = CreateTextReader(isolatedStorageFolder, path))
+            {
+                // The as-cast yields null when the root element does not deserialize to T.
+                toReturn = CreateXmlSerializer(extraTypes).Deserialize(textReader) as T;
+            }
+
+            return toReturn;
+        }
+
+        private static TextReader CreateTextReader(IsolatedStorageFile isolatedStorageFolder, string path)
+        {
+            TextReader textReader = null;
+            if (isolatedStorageFolder == null)
+            {
+                textReader = new StreamReader(path);
+            }
+            else
+            {
+                // FileMode.Open throws if the file is not already there.
+                textReader = new StreamReader(new IsolatedStorageFileStream(path, FileMode.Open, isolatedStorageFolder));
+            }
+
+            return textReader;
+        }
+
+        private static XmlSerializer CreateXmlSerializer(Type[] extraTypes)
+        {
+            Type classType = typeof(T);
+            XmlSerializer toReturn = null;
+            // A null extraTypes uses the single-type constructor.
+            if (extraTypes != null)
+            {
+                toReturn = new XmlSerializer(classType, extraTypes);
+            }
+            else
+            {
+                toReturn = new XmlSerializer(classType);
+            }
+
+            return toReturn;
+        }
+    }
+}
