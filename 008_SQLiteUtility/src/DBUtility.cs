@@ -2,6 +2,7 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 using System.Runtime.CompilerServices;
+using SQLiteUtility.Tables;
 using Utility;
 
 namespace SQLiteUtility
@@ -30,7 +31,7 @@ namespace SQLiteUtility
         }
 
         /// <summary>
-        /// If DB file does not exist then create newfile
+        /// If DB file does not exist then create newfile, then the tables that are missing
         /// </summary>
         public static void CreateDB()
         {
@@ -43,6 +44,11 @@ namespace SQLiteUtility
                     {
                         //SQLITE DB FILE NOT PRESENT CREATE ONE
                         SQLiteConnection.CreateFile(dbFilePath);
+                    }
+
+                    foreach (String table in Schema.All)
+                    {
+                        ExecuteQueryForUpdate(table);
                     }
                 }
             }

@@ -16,6 +16,7 @@ namespace Utility.Enums
         JOBACK = 7,
         JOBPROGRESSACK = 8,
         JOBDOWNLOADPROGRESSACK = 9,
-        INSTALL = 10
+        INSTALL = 10,
+        AMTHELPER = 11
     }
 }

@@ -5,7 +5,7 @@ namespace Utility.Enums
     /// </summary>
     public enum JobType
     {
-        WINE,
-        MILK,
+        Normal,
+        SELFJOB,
     }
 }

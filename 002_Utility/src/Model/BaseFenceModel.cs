@@ -1,4 +1,3 @@
-using Utility.MdmNetworkService;
 
 namespace Utility.Model
 {

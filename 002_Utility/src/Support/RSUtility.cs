@@ -10,7 +10,6 @@ using Utility.Model;
 using System.Net.NetworkInformation;
 using LoggerdotNET;
 using System.Management;
-using Utility.Extentions;
 using System.Drawing.Imaging;
 
 namespace Utility.Support

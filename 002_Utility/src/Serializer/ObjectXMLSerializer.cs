@@ -4,14 +4,39 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Xml.Serialization;
 
-namespace FileStore.Common
+namespace Utility.Serializer
 {
     /// <summary>
     /// This class loads the settings from the XML file
     /// </summary>
-    internal class ObjectXMLSerializer<T>
+    public class ObjectXMLSerializer<T>
        where T : class
     {
+        /// <summary>
+        /// Loads an object saved in the XML document format; the flag names that format.
+        /// </summary>
+        public static T Load(string path, bool documentFormat)
+        {
+            return LoadFromDocumentFormat(null, path, null);
+        }
+
+        /// <summary>
+        /// Saves the object in the XML document format, creating the file's folder when missing.
+        /// </summary>
+        public static void Save(T serializableObject, string path)
+        {
+            string folder = Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+
+            using (TextWriter textWriter = new StreamWriter(path))
+            {
+                CreateXmlSerializer(null).Serialize(textWriter, serializableObject);
+            }
+        }
+
         /// <summary>
         /// A null storage folder reads path from disk; otherwise path is opened inside that
         /// isolated storage.

@@ -1,0 +1,8 @@
+namespace Utility.Enums
+{
+    public enum DataUnit
+    {
+        MB,
+        GB
+    }
+}
