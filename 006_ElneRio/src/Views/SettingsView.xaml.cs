@@ -4,7 +4,6 @@ using Utility.IPC;
 using Utility.Settings;
 using Utility.Common;
 using System.Windows.Threading;
-using UIUtility.Utility;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows;
