@@ -67,10 +67,10 @@ namespace ElneRio.IPC
         {
             switch (notificationType)
             {
-                case NotificationType.Success:
+                case NotificationType.MESSAGE_SENT:
                     Toast.ShowToast("Message sent successfully");
                     break;
-                case NotificationType.Failure:
+                case NotificationType.SHOW_TOAST:
                     Toast.ShowToast(message);
                     break;
             }
@@ -108,7 +108,7 @@ namespace ElneRio.IPC
             var mainWindow = MainWindow.mainWindow;
 
             if (mainWindow != null && mainWindow.SettingsView != null)
-                mainWindow.SettingsView.WelrevanService = false;
+                mainWindow.SettingsView.welrevanService = false;
         }
 
         public void ShowWelrevanAgent()

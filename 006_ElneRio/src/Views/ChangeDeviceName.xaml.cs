@@ -63,13 +63,13 @@ namespace ElneRio.Views
         {
             switch (deviceNameType)
             {
-                case DeviceNameType.SYSTEM_NAME:
+                case DeviceNameType.MachineName:
                     {
                         DeviceNameReadOnly = true;
                         DeviceName = Environment.MachineName;
                     }
                     break;
-                case DeviceNameType.MAC_ADDRESS:
+                case DeviceNameType.MacAddress:
                     {
                         DeviceNameReadOnly = true;
                         var macDetails = AssetTrackingInfo.GetMacAddresses().FirstOrDefault();
@@ -77,7 +77,7 @@ namespace ElneRio.Views
                             DeviceName = macDetails.MacAddress;
                     }
                     break;
-                case DeviceNameType.CUSTOM_NAME:
+                case DeviceNameType.Manual:
                     {
                         DeviceNameReadOnly = false;
                         if (MainWindow.mainWindow != null && MainWindow.mainWindow.WelrevanSettings != null)

@@ -62,14 +62,14 @@ namespace ElneRio.Views
         private void ImportFile(object sender, RoutedEventArgs e)
         {
             ImportExportPanelEnable = false;
-            ImportExportDialog.Children.Add(new ExportSettingsView(ImportExportEnum.IMPORT));
+            ImportExportDialog.Children.Add(new ExportSettingsView(ImportExportEnum.Import));
             this.ImportExportDialog.Visibility = System.Windows.Visibility.Visible;
         }
 
         private void ExportFile(object sender, RoutedEventArgs e)
         {
             ImportExportPanelEnable = false;
-            ImportExportDialog.Children.Add(new ExportSettingsView(ImportExportEnum.EXPORT));
+            ImportExportDialog.Children.Add(new ExportSettingsView(ImportExportEnum.Export));
             this.ImportExportDialog.Visibility = System.Windows.Visibility.Visible;
         }
 
@@ -103,11 +103,11 @@ namespace ElneRio.Views
         {
             switch (type)
             {
-                case ImportExportEnum.IMPORT:
+                case ImportExportEnum.Import:
                     ImportSettings(path);
                     break;
 
-                case ImportExportEnum.EXPORT:
+                case ImportExportEnum.Export:
                     ExportSettings(path);
                     break;
             }
@@ -122,7 +122,7 @@ namespace ElneRio.Views
                 Thread.Sleep(3000);
                 WelrevanSettings settings = new WelrevanSettings();
                 settings.CheckSettings();
-                MainWindow.mainWindow.SettingsView.WelrevanService = settings.EnableWelrevan;
+                MainWindow.mainWindow.SettingsView.welrevanService = settings.EnableWelrevan;
                 MainWindow.mainWindow.WelrevanSettings = settings;
                 SettingsHelper.Save(MainWindow.mainWindow.WelrevanSettings);
                 MainWindow.mainWindow.RefreshSettings();
@@ -211,7 +211,7 @@ namespace ElneRio.Views
                 settings.DeviceID = string.Empty;
                 MainWindow.mainWindow.WelrevanSettings = settings;
                 SettingsHelper.Save(MainWindow.mainWindow.WelrevanSettings);
-                MainWindow.mainWindow.SettingsView.WelrevanService = settings.EnableWelrevan;
+                MainWindow.mainWindow.SettingsView.welrevanService = settings.EnableWelrevan;
                 Dispatcher.BeginInvoke((Action)delegate ()
                 {
                     LoadMainView();

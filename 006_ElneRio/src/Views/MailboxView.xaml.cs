@@ -17,7 +17,6 @@ using LoggerdotNET;
 using Utility;
 
 using SQLiteUtility;
-using SQLiteUtility.CustomSQL;
 using SQLiteUtility.Tables;
 
 namespace ElneRio.Views

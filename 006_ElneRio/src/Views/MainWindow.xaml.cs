@@ -30,10 +30,7 @@ using System.Windows.Input;
 
 using System.IO;
 using Microsoft.Win32;
-using Utility.Mail;
-using Utility.XMLHelper;
 using System.Xml.Linq;
-using Utility.Shortcut;
 using System.Diagnostics.Eventing.Reader;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 using System.Windows.Threading;

@@ -18,9 +18,9 @@ namespace ElneRio.Views
         private RSPermissionModel _selectedItem;
         private readonly List<RSPermissionModel> _permissions = new List<RSPermissionModel>
         {
-            new RSPermissionModel("Allow", RSPermission.ALLOW),
-            new RSPermissionModel("Deny", RSPermission.DENY),
-            new RSPermissionModel("Prompt", RSPermission.PROMPT)
+            new RSPermissionModel("Allow", RSPermission.Allow),
+            new RSPermissionModel("Deny", RSPermission.Deny),
+            new RSPermissionModel("Prompt", RSPermission.Prompt)
         };
         private RelayCommand _cancel;
         #endregion

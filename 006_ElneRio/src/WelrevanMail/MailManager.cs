@@ -67,8 +67,8 @@ namespace ElneRio.WelrevanMail
                     {
                         jobXml = messageXml,
                         jobType = JobType.Normal,
-                        jobStatus = JobStatus.NotStarted,
-                        jobName = JobName.SendMessage
+                        jobStatus = JobStatus.SCHEDULED,
+                        jobName = JobName.SENDMAIL
                     };
 
                     if (!Pipe.AddJob(jobinfo))
