@@ -82,7 +82,7 @@ namespace ElneRio
                 return;
             }
 
-            welrevanAgentWindowHandle = Win32.FindWindow(null, "SureMDM Welrevan");
+            welrevanAgentWindowHandle = Win32.FindWindow(null, "Welrevan Agent");
             if (welrevanAgentWindowHandle == IntPtr.Zero || !Win32.SetForegroundWindow(welrevanAgentWindowHandle))
             {
                 Current.Dispatcher.Invoke(new Action(() =>

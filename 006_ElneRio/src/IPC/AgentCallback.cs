@@ -113,7 +113,7 @@ namespace ElneRio.IPC
 
         public void ShowWelrevanAgent()
         {
-            IntPtr windowHandle = global::Utility.Common.Win32.FindWindow(null, "SureMDM Welrevan");
+            IntPtr windowHandle = global::Utility.Common.Win32.FindWindow(null, "Welrevan Agent");
             if (windowHandle != IntPtr.Zero)
             { 
                 global::Utility.Common.Win32.SwitchToThisWindow(windowHandle, true);

@@ -202,6 +202,7 @@ namespace ElneRio.Views
         void InitMailbox()
         {
             SetMailboxVisibility();
+            DBUtility.CreateDB();
             GetStoredMessagesInDB();
             MailManager.RefreshMessageCount();
         }

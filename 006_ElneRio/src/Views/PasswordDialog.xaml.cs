@@ -16,7 +16,7 @@ namespace ElneRio.Views
 
         private void ok_Click(object sender, RoutedEventArgs e)
         {
-            string settingsPwd = global::Utility.Common.MD5.DecryptString(MainWindow.mainWindow.WelrevanSettings.Password, "<password-encryption-key>");
+            string settingsPwd = global::Utility.Common.MD5.DecryptString(MainWindow.mainWindow.WelrevanSettings.Password, "ENCRYPTION_KEY_PLACEHOLDER");
             if (!string.IsNullOrEmpty(txtPassword.Password))
             {
                 if (settingsPwd.Equals(txtPassword.Password))

@@ -219,9 +219,12 @@ namespace ElneRio.Views
 
         private void OnListViewWelrevanService()
         {
-            // This only flips the bound flag and raises WelrevanService; the service itself is started
-            // or stopped in ApplyWelrevanServiceState.
-            welrevanService = !WelrevanService;           
+            // Flips the bound flag, then starts or stops the service off the UI thread; the panel
+            // stays disabled until ApplyWelrevanServiceState is done.
+            welrevanService = !WelrevanService;
+            SettingsPanelEnable = false;
+            Loading = true;
+            System.Threading.Tasks.Task.Run(() => ApplyWelrevanServiceState());
         }
 
 
