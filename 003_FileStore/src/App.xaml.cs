@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FileStore
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,31 @@
+using FileStore.Common;
+using FileStore.Model;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Welrevan.Tests
+{
+    public class ObjectComparatorTests
+    {
+        [Fact]
+        public void PoliciesAreEqualOnlyWithTheSameSubItemArray()
+        {
+            var comparator = new ObjectComparator();
+            var items = JArray.Parse("[\"a\", \"b\"]");
+            var policy = new FileSharingPolicyModel { subItemsJsonArray = items };
+
+            Assert.True(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = items }));
+            Assert.False(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = JArray.Parse("[\"a\"]") }));
+            Assert.False(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = JArray.Parse("[\"a\", \"b\"]") }));
+        }
+
+        [Fact]
+        public void NullPolicyHashesToZero()
+        {
+            var comparator = new ObjectComparator();
+            var policy = new FileSharingPolicyModel();
+            Assert.Equal(0, comparator.GetHashCode(null));
+            Assert.Equal(policy.GetHashCode(), comparator.GetHashCode(policy));
+        }
+    }
+}
