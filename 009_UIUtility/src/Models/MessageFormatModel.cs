@@ -1,11 +1,11 @@
-using System.ComponentModel;
+using Utility.Model;
 
 namespace UIUtility.Models
 {
     /// <summary>
     /// A mailbox message as the views show it. One made with () has null Subject, Message and Time.
     /// </summary>
-    public class MessageFormatModel : INotifyPropertyChanged
+    public class MessageFormatModel : ModelBase
     {
         private long id;
         private string subject;
@@ -13,8 +13,6 @@ namespace UIUtility.Models
         private string time;
         private int unread;
         private string fontProp;
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public MessageFormatModel()
         {
@@ -82,10 +80,5 @@ namespace UIUtility.Models
         }
 
         public virtual bool isSelected { get; set; }
-
-        protected void OnPropertyChanged(string propertyName)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
     }
 }
