@@ -6,11 +6,11 @@ using System.Runtime.InteropServices;
 namespace NetFwTypeLib
 {
     /// <summary>
-    /// Declaration order and DispIds must match the Windows Firewall COM interface; the runtime
-    /// binds members by slot and id, so reordering or renumbering breaks calls.
+    /// DispIds must match the Windows Firewall COM interface; calls go through IDispatch by
+    /// DispId, so renumbering breaks calls.
     /// </summary>
     [ComImport, Guid("AF230D27-BABA-4E42-ACED-F524F22CFCE2"),
-	TypeLibType(2)]
+	TypeLibType(2), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface INetFwRule
 	{
 		[DispId(1)]
@@ -36,7 +36,7 @@ namespace NetFwTypeLib
 		NET_FW_ACTION_ Action { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(18)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(18)] [param: In] set; }
 	}
 
-	[ComImport, TypeLibType(2), Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
+	[ComImport, TypeLibType(2), Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface INetFwRules : IEnumerable
 	{
 		/// <summary>
@@ -53,7 +53,7 @@ namespace NetFwTypeLib
 		void Remove([In, MarshalAs(UnmanagedType.BStr)] string Name);
 	}
 
-    [ComImport, TypeLibType(2), Guid("98325047-C671-4174-8D81-DEFCD3F03186")]
+    [ComImport, TypeLibType(2), Guid("98325047-C671-4174-8D81-DEFCD3F03186"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwPolicy2
     {
         [DispId(7)]
