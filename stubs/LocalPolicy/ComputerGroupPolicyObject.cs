@@ -1,5 +1,6 @@
 // Stand-in for the LocalPolicy library over the Windows Group Policy API: the local policy object
-// keeps each section under a registry key of its own instead of in the machine's policy files.
+// writes each section straight into the hive where Windows and applications read policy, the
+// machine section under HKEY_LOCAL_MACHINE and the user section under HKEY_CURRENT_USER.
 using Microsoft.Win32;
 
 namespace LocalPolicy
@@ -12,8 +13,6 @@ namespace LocalPolicy
 
     public class ComputerGroupPolicyObject
     {
-        private const string RootPath = @"Software\Welrevan\LocalPolicyStandIn\";
-
         /// <summary>
         /// The stand-in takes no options.
         /// </summary>
@@ -22,15 +21,16 @@ namespace LocalPolicy
         }
 
         /// <summary>
-        /// A writable root key for the section; the caller disposes it.
+        /// A writable root key of the section's hive: HKEY_LOCAL_MACHINE for Machine,
+        /// HKEY_CURRENT_USER for User. The caller may dispose it; the hive stays open.
         /// </summary>
         public RegistryKey GetRootRegistryKey(GroupPolicySection section)
         {
-            return Registry.CurrentUser.CreateSubKey(RootPath + section);
+            return RegistryKey.OpenBaseKey(section == GroupPolicySection.Machine ? RegistryHive.LocalMachine : RegistryHive.CurrentUser, RegistryView.Default);
         }
 
         /// <summary>
-        /// The stand-in writes through its registry keys, so there is nothing left to save.
+        /// The stand-in writes straight into the hives, so there is nothing left to save.
         /// </summary>
         public void Save()
         {
