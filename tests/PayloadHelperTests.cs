@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using Utility.Enums;
 using Utility.Model;
 using Utility.Payload;
+using Utility.Serializer;
 using Xunit;
 
 namespace Welrevan.Tests
@@ -67,6 +71,28 @@ namespace Welrevan.Tests
                 Assert.Equal("p<w>", (string)sharedKey.Element(ns + "keyMaterial"));
             }
             Assert.Equal(type == WifiSecurityType.WPA2_ENTERPRISE, security.Element(XName.Get("OneX", "http://www.microsoft.com/networking/OneX/v1")) != null);
+        }
+
+        [Fact]
+        public void EnterpriseProfileValidatesTheServer()
+        {
+            var oneX = Parse(PayloadHelper.GetWPA2SecurityXml());
+            Assert.Equal("true", (string)oneX.Descendants(XName.Get("PerformServerValidation", "http://www.microsoft.com/provisioning/MsPeapConnectionPropertiesV2")).Single());
+        }
+
+        [Fact]
+        public void WifiProfilesSaveAndLoadBack()
+        {
+            using (var folder = new TempFolder())
+            {
+                string path = Path.Combine(folder.Path, "wifi.xml");
+                var profiles = new WifiModel { wifiSettingsModel = new List<WifiConfigurationModel> { new WifiConfigurationModel("Cafe", "user", "pw", WifiSecurityType.WPA2, true, false) } };
+                ObjectXMLSerializer<WifiModel>.Save(profiles, path);
+
+                var loaded = ObjectXMLSerializer<WifiModel>.Load(path, true).wifiSettingsModel.Single();
+                Assert.Equal(new object[] { "Cafe", "user", "pw", WifiSecurityType.WPA2, true, false },
+                    new object[] { loaded.SSID, loaded.UserName, loaded.Password, loaded.SecurityType, loaded.AutoConnect, loaded.HiddenNetwork });
+            }
         }
     }
 }

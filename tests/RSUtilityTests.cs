@@ -15,6 +15,9 @@ namespace Welrevan.Tests
             Assert.Equal(RSMessage.Command_HeartBeat, RSUtility.GetMessageType(ref data));
             Assert.Equal("0042abc", Encoding.UTF8.GetString(data));
 
+            byte[] touchUp = Encoding.UTF8.GetBytes("TC:HP");
+            Assert.Equal(RSMessage.Touch_Up_H264, RSUtility.GetMessageType(ref touchUp));
+
             byte[] unknown = Encoding.UTF8.GetBytes("XX:YY1");
             Assert.Equal(RSMessage.None, RSUtility.GetMessageType(ref unknown));
             Assert.Equal("XX:YY1", Encoding.UTF8.GetString(unknown));

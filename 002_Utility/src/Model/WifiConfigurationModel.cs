@@ -29,6 +29,13 @@ namespace Utility.Model
         public bool HiddenNetwork { get; set; }
 
         /// <summary>
+        /// For the XML serializer of WifiModel
+        /// </summary>
+        public WifiConfigurationModel()
+        {
+        }
+
+        /// <summary>
         /// WifiConfigurationModel
         /// </summary>
         /// <param name="ssid"></param>

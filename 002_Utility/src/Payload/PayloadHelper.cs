@@ -341,7 +341,7 @@ namespace Utility.Payload
                 sbWPA2SecurityXml.AppendLine("<EnableQuarantineChecks>false</EnableQuarantineChecks>");
                 sbWPA2SecurityXml.AppendLine("<RequireCryptoBinding>false</RequireCryptoBinding>");
                 sbWPA2SecurityXml.AppendLine("<PeapExtensions>");
-                sbWPA2SecurityXml.AppendLine("<PerformServerValidation xmlns=\"http://www.microsoft.com/provisioning/MsPeapConnectionPropertiesV2\">false</PerformServerValidation>");
+                sbWPA2SecurityXml.AppendLine("<PerformServerValidation xmlns=\"http://www.microsoft.com/provisioning/MsPeapConnectionPropertiesV2\">true</PerformServerValidation>");
                 sbWPA2SecurityXml.AppendLine("<AcceptServerName xmlns=\"http://www.microsoft.com/provisioning/MsPeapConnectionPropertiesV2\">false</AcceptServerName>");
                 sbWPA2SecurityXml.AppendLine("<PeapExtensionsV2 xmlns=\"http://www.microsoft.com/provisioning/MsPeapConnectionPropertiesV2\">");
                 sbWPA2SecurityXml.AppendLine("<AllowPromptingWhenServerCANotFound xmlns=\"http://www.microsoft.com/provisioning/MsPeapConnectionPropertiesV3\">true</AllowPromptingWhenServerCANotFound>");
@@ -496,9 +496,8 @@ namespace Utility.Payload
 
             AddXmlLeaf(xw, "Subject", sub);
             AddXmlLeaf(xw, "Body", body);
-            // ToString uses the current culture's format, so the time text can differ between
-            // machines.
-            AddXmlLeaf(xw, "SentTimeOnDevice", DateTime.UtcNow.ToString());
+            // The invariant culture keeps the time text the same on every machine.
+            AddXmlLeaf(xw, "SentTimeOnDevice", DateTime.UtcNow.ToString(System.Globalization.CultureInfo.InvariantCulture));
             AddXmlLeaf(xw, "SentBy", deviceName);
 
 

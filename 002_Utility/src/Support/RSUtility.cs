@@ -73,7 +73,7 @@ namespace Utility.Support
             viewerMessages["TC:HP"] = RSMessage.Touch_Up_H264;
             viewerMessages["TC:HV"] = RSMessage.Touch_Move_H264;
             viewerMessages["TC:HK"] = RSMessage.Touch_Click_H264;
-            viewerMessages["TC:HP"] = RSMessage.Touch_LongPress_H264;
+            viewerMessages["TC:HL"] = RSMessage.Touch_LongPress_H264;
             viewerMessages["TC:HW"] = RSMessage.Swipe_H264;
             viewerMessages["PS:LT"] = RSMessage.Process_List;
             viewerMessages["PS:KL"] = RSMessage.Process_Kill;
