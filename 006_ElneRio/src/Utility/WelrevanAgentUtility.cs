@@ -24,7 +24,7 @@ namespace ElneRio.Utility
         {
             try
             {
-                ServiceController serviceController = new ServiceController("WelrevanService");
+                using (ServiceController serviceController = new ServiceController("WelrevanService"))
                 if (serviceController != null)
                 {
                     if (bEnable)

@@ -169,8 +169,8 @@ namespace ElneRio.Views
                     {
                         if (result != null)
                         {
-                            HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(result);
-                            loadSettings = response.StatusCode == HttpStatusCode.OK;
+                            using (HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(result))
+                                loadSettings = response.StatusCode == HttpStatusCode.OK;
                         }
                     }
                     catch (Exception ex)

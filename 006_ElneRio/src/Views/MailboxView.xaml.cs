@@ -34,6 +34,7 @@ namespace ElneRio.Views
             Loaded += MailboxViewLoaded;
 
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(SystemEvents_DisplaySettingsChanged);
+            Closed += (s, e) => Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
         }
 
         void SystemEvents_DisplaySettingsChanged(object sender, EventArgs e)
@@ -199,10 +200,10 @@ namespace ElneRio.Views
 
         private void ComposeMailClick(object sender, RoutedEventArgs e)
         {
+            ShowComposeMail();
+
             composeMailView.messageTextbox.Clear();
             composeMailView.subjectTextbox.Clear();
-
-            ShowComposeMail();
         }
 
         private void ComposeMailView_Close(object sender, ExitEventArgs e)

@@ -475,8 +475,9 @@ namespace ElneRio.Views
         public void DeleteSelectedMessages()
         {
             List<ElneRio.WelrevanMail.MessageFormat> selectedMsgs = Messages.Where(x => x.isSelected == true).ToList();
-            // With no checkbox selection, the message open in the preview is deleted instead.
-            if (selectedMsgs.Count == 0 && SelectedMessage != null)
+            // With no checkbox selection, the message open in the preview is deleted instead; the
+            // empty placeholder shown after a delete is no message of the list.
+            if (selectedMsgs.Count == 0 && SelectedMessage != null && Messages.Contains(SelectedMessage))
                 selectedMsgs.Add(SelectedMessage);
 
             // When every message is chosen, both the store and the list are cleared in full rather

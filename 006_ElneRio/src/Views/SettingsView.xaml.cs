@@ -264,6 +264,7 @@ namespace ElneRio.Views
 
             // The account view gets both the current ID for comparison and the text box prefill
             // from the saved CustomerID.
+            currentAccountId = MainWindow.mainWindow.WelrevanSettings.CustomerID;
             AccountIdView.CurrentAccountID = MainWindow.mainWindow.WelrevanSettings.CustomerID;
             AccountIdView.NewAccountID.Text = MainWindow.mainWindow.WelrevanSettings.CustomerID;
             ShowAccountIDPanel();
