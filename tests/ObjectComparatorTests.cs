@@ -8,7 +8,7 @@ namespace Welrevan.Tests
     public class ObjectComparatorTests
     {
         [Fact]
-        public void PoliciesAreEqualOnlyWithTheSameSubItemArray()
+        public void PoliciesAreEqualOnlyWithTheSameSubItems()
         {
             var comparator = new ObjectComparator();
             var items = JArray.Parse("[\"a\", \"b\"]");
@@ -16,16 +16,18 @@ namespace Welrevan.Tests
 
             Assert.True(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = items }));
             Assert.False(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = JArray.Parse("[\"a\"]") }));
-            Assert.False(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = JArray.Parse("[\"a\", \"b\"]") }));
+            Assert.False(comparator.Equals(policy, new FileSharingPolicyModel { subItemsJsonArray = JArray.Parse("[\"a\", \"c\"]") }));
+
+            var copy = new FileSharingPolicyModel { subItemsJsonArray = JArray.Parse("[\"a\", \"b\"]") };
+            Assert.True(comparator.Equals(policy, copy));
+            Assert.Equal(comparator.GetHashCode(policy), comparator.GetHashCode(copy));
         }
 
         [Fact]
         public void NullPolicyHashesToZero()
         {
             var comparator = new ObjectComparator();
-            var policy = new FileSharingPolicyModel();
             Assert.Equal(0, comparator.GetHashCode(null));
-            Assert.Equal(policy.GetHashCode(), comparator.GetHashCode(policy));
         }
     }
 }

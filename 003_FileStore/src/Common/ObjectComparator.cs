@@ -1,4 +1,5 @@
 using FileStore.Model;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 
@@ -14,9 +15,8 @@ namespace FileStore.Common
         /// </summary>
         public bool Equals(FileSharingPolicyModel x, FileSharingPolicyModel y)
         {
-            // The count check only short-circuits; the result still rests on the array's own
-            // Equals.
-            return x.subItemsJsonArray.Count == y.subItemsJsonArray.Count && x.subItemsJsonArray.Equals(y.subItemsJsonArray);
+            // The count check only short-circuits; the items are then compared by value.
+            return x.subItemsJsonArray.Count == y.subItemsJsonArray.Count && JToken.DeepEquals(x.subItemsJsonArray, y.subItemsJsonArray);
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace FileStore.Common
             {
                 return 0;
             }
-            return obj.GetHashCode();
+            return JToken.EqualityComparer.GetHashCode(obj.subItemsJsonArray);
         }
     }
 }
