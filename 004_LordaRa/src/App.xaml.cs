@@ -198,9 +198,15 @@ namespace LordaRa
                             }
                             else
                             {
-                                // The value is always passed as a string, so its conversion to the
-                                // given kind is left to the registry API.
-                                subKey.SetValue(valueName, value, valueKind);
+                                // The value comes as text, in the form reg.exe takes: a multi-string
+                                // separates its strings with \0 and binary data is hex digits. Other
+                                // kinds are converted from the text by the registry API.
+                                object data = value;
+                                if (valueKind == RegistryValueKind.MultiString)
+                                    data = value.Split(new string[] { "\\0" }, StringSplitOptions.None);
+                                else if (valueKind == RegistryValueKind.Binary)
+                                    data = System.Runtime.Remoting.Metadata.W3cXsd2001.SoapHexBinary.Parse(value).Value;
+                                subKey.SetValue(valueName, data, valueKind);
                             }
                         }
                     }
