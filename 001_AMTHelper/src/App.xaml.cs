@@ -182,8 +182,10 @@ namespace AMTHelper
         private static void HandleMPSCommand(IAMTInstance amtInstance)
         {
             bool isMPSConfigured = AMTUtility.SetMPSServer(amtInstance, AMTUsername, AMTPassword, MPSServer, Port, CommonName, Username, Password);
-            // The root certificate is replaced even when the server setup failed.
-            AMTUtility.RemoveTrustedRootCA(amtInstance);
+            // A given root certificate replaces the others even when the server setup failed;
+            // without one, the controller keeps its certificates.
+            if (!string.IsNullOrWhiteSpace(TrustedRootCA))
+                AMTUtility.RemoveTrustedRootCA(amtInstance);
             bool isRCAConfigured = AMTUtility.SetTrustedRootCA(amtInstance, TrustedRootCA);
             // The certificate result counts only when both CommonName and TrustedRootCA are set.
             // Otherwise success depends on the server setup alone.

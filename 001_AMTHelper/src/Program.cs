@@ -59,9 +59,8 @@ namespace AMTHelper
         }
 
         /// <summary>
-        /// Returns true once all required values are non-blank, even if a step below failed,
-        /// because each step catches its own exceptions. commonName is not required and may be
-        /// null.
+        /// Returns true once all required values are non-blank and the trigger was created; the
+        /// other steps catch their own exceptions. commonName is not required and may be null.
         /// </summary>
         private static bool SetMPSServerDetails(IAMTInstance amtInstance, string amtUsername, string amtPassword, string mpsServer, int port, string commonName, string username, string password)
         {
@@ -113,6 +112,7 @@ namespace AMTHelper
             catch (Exception exp)
             {
                 Console.WriteLine(exp.Message);
+                throw;
             }
         }
 
