@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using LoggerdotNET;
 using SQLiteUtility;
 using Utility;
 using Xunit;
@@ -15,12 +18,21 @@ namespace Welrevan.Tests
             using (var folder = new TempFolder())
             {
                 ApplicationConstants.BASE_PATH = folder.Path;
+                string log = Path.Combine(folder.Path, "db.log");
+                Logger.SetFileStoreLogPath(log);
                 DBUtility.CreateDB();
 
                 Assert.True(DBUtility.ExecuteQueryForUpdate("INSERT INTO mails (subject, message, time, unread) VALUES (@s, @m, @t, 1)",
                     new[] { "@s", "@m", "@t" }, new[] { "Hello", "Body", "10:00" }));
                 Assert.True(DBUtility.ExecuteQueryForUpdate("UPDATE mails SET unread = 0 WHERE subject = @s", new[] { "@s" }, new[] { "Hello" }));
                 Assert.False(DBUtility.ExecuteQueryForUpdate("UPDATE nothing SET unread = 0"));
+                string text = "";
+                for (int i = 0; i < 100 && !text.Contains("SQL logic error"); i++)
+                {
+                    Thread.Sleep(50);
+                    text = File.Exists(log) ? File.ReadAllText(log) : "";
+                }
+                Assert.Contains("SQL logic error", text);
 
                 var rows = (List<string>)DBUtility.ExecuteQuery("SELECT subject, unread FROM mails", null, null, reader =>
                 {

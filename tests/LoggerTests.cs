@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Welrevan.Tests
 {
+    [Collection("BASE_PATH")]
     public class LoggerTests
     {
         [Fact]

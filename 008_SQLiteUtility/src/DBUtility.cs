@@ -52,8 +52,9 @@ namespace SQLiteUtility
                     }
                 }
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                LoggerdotNET.Logger.LogException(ex);
             }
         }
 
@@ -92,7 +93,7 @@ namespace SQLiteUtility
             using (var connection = new SQLiteConnection(ConnectionString))
             {
                 connection.Open();
-                // Non-query results come back as the row count, and a swallowed exception leaves
+                // Non-query results come back as the row count, and a logged exception leaves
                 // null, which maps to -1. So only a thrown statement reports false; an update that
                 // matches zero rows still counts as success.
                 success = (ExecuteQuery(query, param, values, connection, true) as Int32? ?? -1) == -1? false : true;
@@ -139,8 +140,9 @@ namespace SQLiteUtility
                     }
                 }
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                LoggerdotNET.Logger.LogException(ex);
             }
 
             return ret;
