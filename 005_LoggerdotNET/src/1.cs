@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using LoggerdotNET;
@@ -46,7 +47,14 @@ internal sealed class LogWriter
       // before deletion.
       if (logFile != null && logFile.Length > 8388608L)
       {
-        File.Delete(LogPath);
+        // A file that another process holds open stays until a later pass can delete it.
+        try
+        {
+          File.Delete(LogPath);
+        }
+        catch (Exception)
+        {
+        }
       }
 
       LogEntry entry = Messages.Dequeue();
