@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using LoggerdotNET;
 using SQLiteUtility;
 using Utility;
@@ -26,13 +25,7 @@ namespace Welrevan.Tests
                     new[] { "@s", "@m", "@t" }, new[] { "Hello", "Body", "10:00" }));
                 Assert.True(DBUtility.ExecuteQueryForUpdate("UPDATE mails SET unread = 0 WHERE subject = @s", new[] { "@s" }, new[] { "Hello" }));
                 Assert.False(DBUtility.ExecuteQueryForUpdate("UPDATE nothing SET unread = 0"));
-                string text = "";
-                for (int i = 0; i < 100 && !text.Contains("SQL logic error"); i++)
-                {
-                    Thread.Sleep(50);
-                    text = File.Exists(log) ? File.ReadAllText(log) : "";
-                }
-                Assert.Contains("SQL logic error", text);
+                Assert.Contains("SQL logic error", LoggerTests.WaitForLog(log, "SQL logic error"));
 
                 var rows = (List<string>)DBUtility.ExecuteQuery("SELECT subject, unread FROM mails", null, null, reader =>
                 {

@@ -17,14 +17,22 @@ namespace Welrevan.Tests
                 Logger.SetFileStoreLogPath(path);
                 Logger.LogMessage("first line");
 
-                string text = "";
-                for (int i = 0; i < 100 && !text.Contains("first line"); i++)
-                {
-                    Thread.Sleep(50);
-                    text = File.Exists(path) ? File.ReadAllText(path) : "";
-                }
-                Assert.Contains("first line", text);
+                Assert.Contains("first line", WaitForLog(path, "first line"));
             }
+        }
+
+        /// <summary>
+        /// The log is written on its own thread: waits up to five seconds for the text to appear.
+        /// </summary>
+        internal static string WaitForLog(string path, string expected)
+        {
+            string text = "";
+            for (int i = 0; i < 100 && !text.Contains(expected); i++)
+            {
+                Thread.Sleep(50);
+                text = File.Exists(path) ? File.ReadAllText(path) : "";
+            }
+            return text;
         }
     }
 }
